@@ -79,7 +79,7 @@ public class LevelLoader : MonoBehaviour {
 			Firebase.Analytics.FirebaseAnalytics.UserPropertySignUpMethod,
 			"Google");
 		// Set the user ID.
-		Firebase.Analytics.FirebaseAnalytics.SetUserId("uber_user_510");
+		Firebase.Analytics.FirebaseAnalytics.SetUserId(SystemInfo.deviceUniqueIdentifier);
 
 		// Set default session duration values.
 		Firebase.Analytics.FirebaseAnalytics.SetMinimumSessionDuration(new System.TimeSpan(0, 0, 10));
@@ -95,7 +95,7 @@ public class LevelLoader : MonoBehaviour {
 			Firebase.Analytics.FirebaseAnalytics.EventLevelUp,
 			new Firebase.Analytics.Parameter[] {
 			new Firebase.Analytics.Parameter(
-				Firebase.Analytics.FirebaseAnalytics.ParameterLevel, ((GameManager.instance.levelID) + 2)),
+				Firebase.Analytics.FirebaseAnalytics.ParameterLevel, ((GameManager.instance.levelID) + 1)),
 			new Firebase.Analytics.Parameter(
 				Firebase.Analytics.FirebaseAnalytics.ParameterCharacter, "Mr. Ninja Star"),
 			new Firebase.Analytics.Parameter("hit_accuracy", 3.14f)

@@ -149,6 +149,11 @@ namespace UnityEngine
         }
     }
 
+    public static class SystemInfo
+    {
+        public static readonly string deviceUniqueIdentifier = Guid.NewGuid().ToString();
+    }
+
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);

@@ -33,7 +33,7 @@ public class JobTests
     public void LevelStartSetsUpAnalyticsThenShowsAdsAfterHalfASecond()
     {
         var output = Run("4", "wait 0.4\nhint\nwait 0.1\n");
-        InOrder(output, "enabled: True", "uber_user_510", "00:30:00", "Volume 1", "Hint", "banner shown", "rewarded ad loaded");
+        InOrder(output, "enabled: True", SystemInfo.deviceUniqueIdentifier, "00:30:00", "Volume 1", "Hint", "banner shown", "rewarded ad loaded");
     }
 
     [Fact]
@@ -78,7 +78,7 @@ public class JobTests
     public void LevelCheckLogsTheLevelEventOnlyUpToTwentyAndAlwaysTheLevelUp()
     {
         var output = Run("4", "check\nscene 22\ncheck\n");
-        InOrder(output, "event Level_3 Number=1", "level_up level=5 character=Mr. Ninja Star hit_accuracy=3.14", "Scene 22", "level_up level=23");
+        InOrder(output, "event Level_3 Number=1", "level_up level=4 character=Mr. Ninja Star hit_accuracy=3.14", "Scene 22", "level_up level=22");
         Assert.DoesNotContain("Level_21", output);
     }
 
