@@ -95,7 +95,7 @@ public class LevelLoader : MonoBehaviour {
 			Firebase.Analytics.FirebaseAnalytics.EventLevelUp,
 			new Firebase.Analytics.Parameter[] {
 			new Firebase.Analytics.Parameter(
-				Firebase.Analytics.FirebaseAnalytics.ParameterLevel, ((GameManager.instance.levelID) + 1)),
+				Firebase.Analytics.FirebaseAnalytics.ParameterLevel, GameManager.instance.levelID + 1),
 			new Firebase.Analytics.Parameter(
 				Firebase.Analytics.FirebaseAnalytics.ParameterCharacter, "Mr. Ninja Star"),
 			new Firebase.Analytics.Parameter("hit_accuracy", 3.14f)
