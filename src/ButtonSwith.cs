@@ -19,7 +19,7 @@ public class ButtonSwith : MonoBehaviour
             return;
         }
         anim.SetTrigger("Press");
-        Destroy(switcher.gameObject);
+        Destroy(switcher);
         isActive = false;
     }
 }

@@ -29,8 +29,6 @@ namespace UnityEngine
             all.Add(this);
         }
 
-        public GameObject gameObject => this;
-
         public static GameObject FindGameObjectWithTag(string tag) => all.Find(o => o.tag == tag);
 
         public T AddComponent<T>() where T : Component, new()
